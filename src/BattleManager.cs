@@ -238,12 +238,11 @@ public class BattleManager : MonoBehaviour
     //Pointer
     public int IndexOfFirstEnemyValidTroop()
     {
-        // Scans forward for the first living enemy; assumes at least one exists, otherwise the
-        // index runs past the end.
+        // Scans forward for the first living enemy; with none alive it gives 0.
         bool getIt = false;
         int index = 0;
         int counter = 0;
-        while (!getIt)
+        while (!getIt && counter < enemyTroops.Count)
         {
             if(IsValidTroop(enemyTroops[counter]))
             {

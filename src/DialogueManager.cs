@@ -184,26 +184,25 @@ public class DialogueManager : MonoBehaviour
 
     public void EndDialogue()
     {
-        // OnDialogueComplete runs before onTalkComplete, and both run before the player can move
-        // again.
-        if (OnDialogueComplete!=null)
+        // The box closes before the callbacks run, so a dialogue they start stays on screen.
+        PlayerController.MyInstance.ContinueMoving();
+        dialogueActive = false;
+        itemsBar.SetActive(true);
+        dialogBox.SetActive(false);
+
+        // Cleared first so a dialogue started from it can store a new callback.
+        UnityAction onComplete = OnDialogueComplete;
+        OnDialogueComplete = null;
+
+        // OnDialogueComplete runs before onTalkComplete.
+        if (onComplete != null)
         {
-            OnDialogueComplete();
+            onComplete();
         }
 
         if(onTalkComplete != null)
         {
             onTalkComplete();
         }
-
-        // Cleared so the next StartDialogue can store a new callback.
-        OnDialogueComplete = null;
-        PlayerController.MyInstance.ContinueMoving();
-        dialogueActive = false;
-        itemsBar.SetActive(true);
-        dialogBox.SetActive(false);
-
-
-        
     }
 }

@@ -76,6 +76,10 @@ public class LevelChanger : MonoBehaviour
                 SFXManager.MyInstance.sounds["fight_1"].Stop();
             }
 
+            // Animation events reach only this object, so the battle's own changer is handed the
+            // fade's end.
+            FindObjectOfType<BattleLevelChanger>().gameObject.SendMessage("OnFadeComplete");
+
         }
         // The flag is reset before loading so the new scene's fade does not start out.
         animator.SetBool("FadeOut", false);

@@ -29,8 +29,8 @@ public class PlayerMovement : MonoBehaviour
             lastMovement = new Vector2(Input.GetAxisRaw("Horizontal"), Input.GetAxisRaw("Vertical"));
         }
 
-        animator.SetFloat("Horizontal", Input.GetAxisRaw("Vertical"));
-        animator.SetFloat("Vertical", Input.GetAxisRaw("Horizontal"));
+        animator.SetFloat("Horizontal", Input.GetAxisRaw("Horizontal"));
+        animator.SetFloat("Vertical", Input.GetAxisRaw("Vertical"));
         // The last-direction parameters still update on frames with no input, holding the stored
         // facing.
         animator.SetFloat("LastHorizontal", lastMovement.x);

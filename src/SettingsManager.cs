@@ -58,6 +58,7 @@ public class SettingsManager : MonoBehaviour
 		}
 
 		resolutionDropdown.AddOptions(options);
+		SetDropdownResolution(currentResolutionIndex);
 	}
 
 	public void Return()
