@@ -57,14 +57,27 @@ public static class Game
                 button.onClick.Invoke();
                 break;
             case "hover":
-                Host.PointerEnter(Named(argument));
-                break;
             case "leave":
-                Host.PointerExit(Named(argument));
-                break;
             case "set":
                 int space = argument.LastIndexOf(' ');
-                SetControl(Named(argument.Substring(0, space)), argument.Substring(space + 1));
+                GameObject target = Named(words[0] == "set" && space > 0 ? argument.Substring(0, space) : argument);
+                if (target == null)
+                {
+                    Host.Print("No hay ningún objeto \"" + argument + "\".");
+                    return;
+                }
+                if (words[0] == "hover")
+                {
+                    Host.PointerEnter(target);
+                }
+                else if (words[0] == "leave")
+                {
+                    Host.PointerExit(target);
+                }
+                else
+                {
+                    SetControl(target, argument.Substring(space + 1));
+                }
                 break;
             case "rightclick":
                 string[] point = argument.Split(' ');
@@ -86,7 +99,7 @@ public static class Game
     }
 
     /// <summary>
-    /// The first active object of that name.
+    /// The first active object of that name, or null.
     /// </summary>
     public static GameObject Named(string name)
     {
@@ -97,7 +110,7 @@ public static class Game
                 return go;
             }
         }
-        throw new ArgumentException("No hay ningún objeto \"" + name + "\".");
+        return null;
     }
 
     /// <summary>

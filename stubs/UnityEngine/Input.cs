@@ -79,13 +79,6 @@ namespace UnityEngine
                 }
             }
             releaseNext.Clear();
-            foreach (KeyCode key in queuedRelease)
-            {
-                if (held.Remove(key))
-                {
-                    up.Add(key);
-                }
-            }
             foreach (KeyCode key in queuedPress)
             {
                 down.Add(key);
@@ -97,6 +90,13 @@ namespace UnityEngine
                 if (held.Add(key))
                 {
                     down.Add(key);
+                }
+            }
+            foreach (KeyCode key in queuedRelease)
+            {
+                if (held.Remove(key))
+                {
+                    up.Add(key);
                 }
             }
             mouseDown.UnionWith(queuedMouse);
