@@ -144,7 +144,6 @@ public static class Game
         {
             TMP_Dropdown dropdown = go.GetComponent<TMP_Dropdown>();
             dropdown.value = dropdown.options.FindIndex(option => option.text == value);
-            dropdown.RefreshShownValue();
         }
     }
 

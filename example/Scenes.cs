@@ -447,12 +447,12 @@ public static class Scenes
         stats.furyLevels = new[] { 0, 50, 60, 70, 80 };
         stats.levelUpBurst = burst;
 
-        GameObject weapon = Obj("Arma", player.transform, 0.6f, 0);
-        Box(weapon, 0.6f, 0.6f, true);
+        GameObject weapon = Obj("Arma", player.transform);
+        Box(weapon, 1.2f, 1.2f, true);
         WeaponDamage damage = weapon.AddComponent<WeaponDamage>();
         damage.damage = 5;
         damage.hurtAnimation = hurt;
-        damage.hitPoint = Obj("PuntoGolpe", weapon.transform, 0.3f, 0);
+        damage.hitPoint = Obj("PuntoGolpe", weapon.transform, 0, 0.5f);
         damage.damageNumber = damageNumber;
         return player;
     }
@@ -478,7 +478,7 @@ public static class Scenes
         enemy.tag = "Enemy";
         enemy.AddComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
         Box(enemy, 1, 1, false);
-        Add<EnemyController>(enemy, "speed", 0.5f, "loot", new[] { fang });
+        Add<EnemyController>(enemy, "speed", 0.3f, "loot", new[] { fang });
         HealthManager health = enemy.AddComponent<HealthManager>();
         health.maxHealth = 30;
         health.expWhenDefeated = 40;

@@ -39,6 +39,21 @@ namespace Tests
             }
         }
 
+        protected static string Scene
+        {
+            get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; }
+        }
+
+        protected static int Count<T>()
+        {
+            int count = 0;
+            foreach (GameObject go in Host.Objects)
+            {
+                count += go.GetComponents<T>().Length;
+            }
+            return count;
+        }
+
         protected static T Find<T>() where T : UnityEngine.Object
         {
             return UnityEngine.Object.FindObjectOfType<T>();
@@ -68,7 +83,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// Holds the arrows toward a point, across then up or down, until the player stands there.
+        /// Holds the arrows toward a point, across then up or down, until the player stands there or
+        /// stops.
         /// </summary>
         protected static void WalkTo(float x, float y)
         {
@@ -77,13 +93,14 @@ namespace Tests
         }
 
         /// <summary>
-        /// Walks toward a villager, following it, until its dialogue button shows.
+        /// Walks toward a villager, following it, until its dialogue button shows close to it.
         /// </summary>
         protected static void Approach(string villager)
         {
-            for (int i = 0; i < 600 && Game.Named("BotonDialogo") == null; i++)
+            Vector3 delta = Vector3.one;
+            for (int i = 0; i < 600 && (Game.Named("BotonDialogo") == null || delta.magnitude > 0.8f); i++)
             {
-                Vector3 delta = Position(villager) - PlayerController.MyInstance.transform.position;
+                delta = Position(villager) - PlayerController.MyInstance.transform.position;
                 Steer(delta.x, KeyCode.RightArrow, KeyCode.LeftArrow);
                 Steer(delta.y, KeyCode.UpArrow, KeyCode.DownArrow);
                 Host.Step();
@@ -113,9 +130,11 @@ namespace Tests
             Func<float> at = () => horizontal ? PlayerController.MyInstance.transform.position.x : PlayerController.MyInstance.transform.position.y;
             KeyCode key = at() < target ? more : less;
             Host.Hold(key);
-            for (int i = 0; i < 1200 && Math.Abs(at() - target) > 0.06f; i++)
+            for (int still = 0; Math.Abs(at() - target) > 0.06f && still < 3; )
             {
+                float last = at();
                 Host.Step();
+                still = at() == last ? still + 1 : 0;
             }
             Host.Release(key);
             Host.Step();

@@ -121,12 +121,16 @@ namespace TMPro
         public List<OptionData> options { get { return optionList; } set { optionList = value; } }
 
         /// <summary>
-        /// Held within the options; the caption follows only on RefreshShownValue.
+        /// Held within the options; the caption follows.
         /// </summary>
         public int value
         {
             get { return valueField; }
-            set { valueField = Math.Max(0, Math.Min(value, optionList.Count - 1)); }
+            set
+            {
+                valueField = Math.Max(0, Math.Min(value, optionList.Count - 1));
+                RefreshShownValue();
+            }
         }
 
         /// <summary>
