@@ -45,7 +45,7 @@ namespace Tests
         [Fact]
         public void TurnsGoByAgilityAndANewRoundStartsWhenAllHaveActed()
         {
-            BattleManager battle = new GameObject().AddComponent<BattleManager>();
+            BattleManager battle = new GameObject("prueba").AddComponent<BattleManager>();
             List<Troop> troops = Troops(new[] { 3, 9, 6, 9 }, new[] { 10, 10, 10, 0 });
             Assert.Equal(1, battle.GetTurnIndex(troops));
             troops[1].CanAttack = false;
@@ -64,7 +64,7 @@ namespace Tests
         [Fact]
         public void ThePointerSkipsDeadEnemiesAndAFinishedSideGivesTheFirstSlot()
         {
-            BattleManager battle = new GameObject().AddComponent<BattleManager>();
+            BattleManager battle = new GameObject("prueba").AddComponent<BattleManager>();
             Host.Set(battle, "enemyTroops", Troops(new[] { 0, 0, 0 }, new[] { 10, 0, 10 }));
             Assert.Equal(0, battle.IndexOfFirstEnemyValidTroop());
             Assert.Equal(2, battle.IndexOfLastValidTroop());
@@ -94,7 +94,7 @@ namespace Tests
         [Fact]
         public void HealingStopsAtTheMaximumAndALowerMaximumLowersHealth()
         {
-            HealthManager health = new GameObject().AddComponent<HealthManager>();
+            HealthManager health = new GameObject("prueba").AddComponent<HealthManager>();
             health.maxHealth = 100;
             health.currentHealth = 95;
             health.HealCharacter(20);
@@ -112,12 +112,12 @@ namespace Tests
         [Fact]
         public void OldQuestTextsShiftUpWhenAQuestIsDone()
         {
-            GameObject go = new GameObject();
+            GameObject go = new GameObject("prueba");
             OldQuestManager manager = go.AddComponent<OldQuestManager>();
             manager.Texts = new GameObject[4];
             for (int i = 0; i < 4; i++)
             {
-                manager.Texts[i] = new GameObject();
+                manager.Texts[i] = new GameObject("prueba");
                 manager.Texts[i].AddComponent<Text>().text = "q" + i;
             }
             manager.numberOfActiveQuests = 3;
@@ -157,7 +157,7 @@ namespace Tests
             var troops = new List<Troop>();
             for (int i = 0; i < agility.Length; i++)
             {
-                Troop troop = new GameObject().AddComponent<Infantry>();
+                Troop troop = new GameObject("prueba").AddComponent<Infantry>();
                 troop.MyAgility = agility[i];
                 troop.MyCurrentHealth = health[i];
                 troop.CanAttack = health[i] > 0;

@@ -35,7 +35,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour
@@ -185,8 +184,6 @@ namespace UnityEngine
         }
 
         public Transform root { get { return parentValue == null ? this : parentValue.root; } }
-
-        public int childCount { get { return children.Count; } }
 
         /// <summary>
         /// The world position: the parent's position plus the local one (the game neither turns nor

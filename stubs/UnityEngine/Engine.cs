@@ -12,7 +12,7 @@ namespace UnityEngine
         public const float DeltaTime = 1f / 60f;
 
         public static readonly List<GameObject> objects = new List<GameObject>();
-        public static readonly List<Object> destroyQueue = new List<Object>();
+        public static readonly List<GameObject> destroyQueue = new List<GameObject>();
         public static readonly List<Coroutine> coroutines = new List<Coroutine>();
         public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         public static string activeScene = "";
@@ -111,7 +111,7 @@ namespace UnityEngine
         /// </summary>
         public static void ActiveChanged(GameObject go, bool active)
         {
-            if (go.isAsset || go.pending)
+            if (go.isAsset || go.pending || go.destroyed)
             {
                 return;
             }
@@ -233,7 +233,7 @@ namespace UnityEngine
                 {
                     foreach (Component component in go.components)
                     {
-                        if (component is MonoBehaviour behaviour && behaviour.enabled && behaviour.enabledSent)
+                        if (component is MonoBehaviour behaviour && behaviour.enabledSent)
                         {
                             list.Add(behaviour);
                         }
@@ -292,7 +292,7 @@ namespace UnityEngine
                 if (!go.destroyed && go.activeInHierarchy)
                 {
                     Animator animator = go.GetComponent<Animator>();
-                    if (animator != null && animator.enabled)
+                    if (animator != null)
                     {
                         animator.Step();
                     }
@@ -312,24 +312,26 @@ namespace UnityEngine
         {
             while (destroyQueue.Count > 0)
             {
-                Object[] queued = destroyQueue.ToArray();
+                GameObject[] queued = destroyQueue.ToArray();
                 destroyQueue.Clear();
-                foreach (Object obj in queued)
+                foreach (GameObject go in queued)
                 {
-                    if (obj is GameObject go)
-                    {
-                        DestroyNow(go);
-                    }
-                    else if (obj is Component component && !component.destroyed)
-                    {
-                        DestroyComponent(component);
-                        component.gameObject.components.Remove(component);
-                    }
+                    DestroyNow(go);
                 }
             }
         }
 
         private static void DestroyNow(GameObject go)
+        {
+            Transform parent = go.transform.parent;
+            DestroyTree(go);
+            if (parent != null && !parent.gameObject.destroyed)
+            {
+                go.transform.SetParent(null, false);
+            }
+        }
+
+        private static void DestroyTree(GameObject go)
         {
             if (go.destroyed)
             {
@@ -337,7 +339,7 @@ namespace UnityEngine
             }
             foreach (Transform child in go.transform)
             {
-                DestroyNow(child.gameObject);
+                DestroyTree(child.gameObject);
             }
             foreach (Component component in go.components.ToArray())
             {
@@ -345,10 +347,6 @@ namespace UnityEngine
             }
             go.destroyed = true;
             objects.Remove(go);
-            if (go.transform.parent != null && !go.transform.parent.gameObject.destroyed)
-            {
-                go.transform.SetParent(null, false);
-            }
         }
 
         private static void DestroyComponent(Component component)

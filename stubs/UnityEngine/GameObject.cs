@@ -13,10 +13,6 @@ namespace UnityEngine
         internal bool pending;
         private Transform transformValue;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, false)
         {
         }
@@ -154,18 +150,6 @@ namespace UnityEngine
                 }
             }
             return found.ToArray();
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject go in Engine.objects)
-            {
-                if (go.name == name && go.activeInHierarchy && !go.destroyed)
-                {
-                    return go;
-                }
-            }
-            return null;
         }
     }
 }

@@ -74,13 +74,13 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Takes effect at the end of the frame.
+        /// Destroys a GameObject with its children at the end of the frame.
         /// </summary>
         public static void Destroy(Object obj)
         {
             if (!IsNull(obj))
             {
-                Engine.destroyQueue.Add(obj);
+                Engine.destroyQueue.Add((GameObject)obj);
             }
         }
 

@@ -29,13 +29,6 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.InputSystem
 {
-    public enum InputActionType
-    {
-        Value,
-        Button,
-        PassThrough,
-    }
-
     /// <summary>
     /// An action bound to one key ("&lt;Keyboard&gt;/x"): pressing it while the action is enabled
     /// raises performed.
@@ -50,7 +43,7 @@ namespace UnityEngine.InputSystem
         private static readonly List<InputAction> enabledActions = new List<InputAction>();
         private readonly KeyCode key;
 
-        public InputAction(string name = null, InputActionType type = default, string binding = null)
+        public InputAction(string name = null, string binding = null)
         {
             this.name = name;
             string control = binding == null ? "" : binding.Substring(binding.LastIndexOf('/') + 1);

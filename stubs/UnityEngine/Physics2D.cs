@@ -86,7 +86,6 @@ namespace UnityEngine
 
         public Collider2D collider { get; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public struct RaycastHit2D
@@ -125,7 +124,6 @@ namespace UnityEngine
                     colliders.AddRange(go.GetComponents<Collider2D>());
                 }
             }
-            colliders.RemoveAll(c => !c.enabled);
             return colliders;
         }
 
