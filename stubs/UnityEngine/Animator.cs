@@ -25,7 +25,7 @@ namespace UnityEngine
             public string defaultClip;
         }
 
-        [SerializeField] private Controller controller;
+        [SerializeField] private Controller controller = new Controller();
         private readonly SortedDictionary<string, bool> bools = new SortedDictionary<string, bool>();
         private readonly SortedDictionary<string, float> floats = new SortedDictionary<string, float>();
         private readonly Dictionary<string, bool> seen = new Dictionary<string, bool>();
@@ -41,7 +41,7 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
-            if (controller != null && controller.clips.TryGetValue(stateName, out Clip clip))
+            if (controller.clips.TryGetValue(stateName, out Clip clip))
             {
                 current = stateName;
                 clipTime = normalizedTime * clip.length;
@@ -56,7 +56,7 @@ namespace UnityEngine
         /// </summary>
         public void AddClip(string name, float length, string startMessage, string endMessage)
         {
-            Setup().clips[name] = new Clip { length = length, startMessage = startMessage, endMessage = endMessage };
+            controller.clips[name] = new Clip { length = length, startMessage = startMessage, endMessage = endMessage };
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace UnityEngine
         /// </summary>
         public void SetDefaultClip(string name)
         {
-            Setup().defaultClip = name;
+            controller.defaultClip = name;
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace UnityEngine
         /// </summary>
         public void AddTransition(string parameter, bool value, string clip)
         {
-            Setup().transitions[(parameter, value)] = clip;
+            controller.transitions[(parameter, value)] = clip;
         }
 
         /// <summary>
@@ -102,18 +102,9 @@ namespace UnityEngine
             return string.Join(", ", parts);
         }
 
-        private Controller Setup()
-        {
-            if (controller == null)
-            {
-                controller = new Controller();
-            }
-            return controller;
-        }
-
         internal void OnEnable()
         {
-            if (controller != null && controller.defaultClip != null)
+            if (controller.defaultClip != null)
             {
                 Play(controller.defaultClip, 0, 0);
             }
@@ -125,10 +116,6 @@ namespace UnityEngine
         /// </summary>
         internal void Step()
         {
-            if (controller == null)
-            {
-                return;
-            }
             foreach (KeyValuePair<string, bool> pair in new List<KeyValuePair<string, bool>>(bools))
             {
                 bool before = seen.TryGetValue(pair.Key, out bool value) && value;
