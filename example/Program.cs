@@ -7,7 +7,7 @@ public static class Program
 {
     public static void Main()
     {
-        string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "rpg-aldea");
+        string dataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "rpg-aldea");
         Directory.CreateDirectory(dataPath);
         Game.Start(dataPath);
         string line;

@@ -225,19 +225,21 @@ public static class Scenes
         Obj("LlegadaEste", null, 12, 0).AddComponent<SpawnZone>().placeName = "LlegadaEste";
     }
 
+    // MainScene stands 100 units up, apart from World's area, so that nothing kept from World
+    // stands on its places.
     private static void MainScene()
     {
-        SpawnZone spawn = Obj("EntradaOeste", null, -12, 0).AddComponent<SpawnZone>();
+        SpawnZone spawn = Obj("EntradaOeste", null, -12, 100).AddComponent<SpawnZone>();
         spawn.placeName = "EntradaOeste";
         spawn.facingDirection = new Vector2(1, 0);
 
-        GameObject exit = Obj("SalidaOeste", null, -15, 0);
+        GameObject exit = Obj("SalidaOeste", null, -15, 100);
         Box(exit, 1, 6, true);
         GoToNewPlace go = exit.AddComponent<GoToNewPlace>();
         go.newSceneName = "World";
         go.goToPlaceName = "LlegadaEste";
 
-        EnemySpawner spawner = Obj("Guarida", null, 6, 0).AddComponent<EnemySpawner>();
+        EnemySpawner spawner = Obj("Guarida", null, 6, 100).AddComponent<EnemySpawner>();
         spawner.enemy = enemyPrefab;
         spawner.timeToSpawn = 5;
         spawner.timeToSpawnCounter = 2;

@@ -17,11 +17,10 @@ namespace Tests
             Do("wait 2.2");
             Assert.Equal("MainScene", Scene);
             Assert.False(SFXManager.MyInstance.sounds["worldMusic"].isPlaying);
-            Assert.Equal(new Vector3(-12, 0, 0), PlayerController.MyInstance.transform.position);
+            Assert.Equal(new Vector3(-12, 100, 0), PlayerController.MyInstance.transform.position);
             Assert.Equal(-12, Camera.main.transform.position.x);
 
-            WalkTo(-15, 0);
-            Do("wait 2.2");
+            Do("down LeftArrow", "wait 0.8", "up LeftArrow", "wait 2.2");
             Assert.Equal("World", Scene);
             Assert.Equal(new Vector3(12, 0, 0), PlayerController.MyInstance.transform.position);
             Assert.Equal(1, Count<PlayerController>());
@@ -29,6 +28,8 @@ namespace Tests
             Assert.Equal(1, Count<DataStore>());
             Assert.Equal(1, Count<SFXManager>());
             Assert.Equal(2, printed.Count(line => line == "[sonido] worldMusic"));
+            WalkTo(12, -3);
+            Assert.Equal(new Vector3(12, -3, 0), PlayerController.MyInstance.transform.position);
         }
 
         [Fact]

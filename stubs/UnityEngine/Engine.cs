@@ -248,8 +248,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Input, physics, Start then Update, coroutines, animators, destroys, then a requested
-        /// scene load.
+        /// Input, Start of the behaviours not started yet, physics, Update, coroutines, animators,
+        /// destroys, then a requested scene load.
         /// </summary>
         public static void Step()
         {
@@ -258,7 +258,6 @@ namespace UnityEngine
             Time.deltaTime = DeltaTime;
             Input.BeginFrame();
             InputSystem.InputAction.RaisePerformed();
-            Physics2D.Step();
 
             List<MonoBehaviour> behaviours = ActiveBehaviours();
             foreach (MonoBehaviour behaviour in behaviours)
@@ -269,6 +268,7 @@ namespace UnityEngine
                     Send(behaviour, "Start", null);
                 }
             }
+            Physics2D.Step();
             foreach (MonoBehaviour behaviour in behaviours)
             {
                 if (behaviour.started && Live(behaviour))
