@@ -427,9 +427,9 @@ public class BattleManager : MonoBehaviour
     {
         currentEnemyTurnIndex = GetTurnIndex(enemyTroops);
         int indexToAttack = GetTurnIndexWithMaxHealth(playerTroops);
-        // Damage is drawn from the current damage up to 1.2 times it, then truncated; with damage
-        // 10 the result is 10 to 11 (12 exclusive before truncation on most floats).
-        int damage = (int)Random.Range(enemyTroops[currentEnemyTurnIndex].MyCurrentDamage, (enemyTroops[currentEnemyTurnIndex].MyCurrentDamage * 1.2f));
+        // Damage is drawn from the current damage up to 1.2 times it, truncated, both included; with
+        // damage 10 the result is 10 to 12.
+        int damage = Random.Range(enemyTroops[currentEnemyTurnIndex].MyCurrentDamage, (int)(enemyTroops[currentEnemyTurnIndex].MyCurrentDamage * 1.2f) + 1);
         playerTroops[indexToAttack].DamageTroop(damage);
         GameTools.MyInstance.InstantiateDamageNumber(playerTroops[indexToAttack].MyTransform, damage);
         CameraShake.MyInstance.Shake(0.5f, 0.05f);

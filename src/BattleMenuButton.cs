@@ -236,9 +236,9 @@ public class BattleMenuButton : MonoBehaviour
     //Redeame fury.
     private void UseItem(int porcentageOfFuryRecovered, string debug)
     {
-        // Gain is current fury divided by the argument, with integer division: fury 80 with 20
-        // gives 4, with 80 gives 1; current fury 0 gives 0.
-        int furyIncreasing = BattleManager.MyInstance.GetCurrentPlayerTroop().MyCurrentFury / porcentageOfFuryRecovered;
+        // Gain is that percentage of the troop's maximum fury, with integer division: max 50 with
+        // 20 gives 10, with 80 gives 40.
+        int furyIncreasing = BattleManager.MyInstance.GetCurrentPlayerTroop().MyMaxFury * porcentageOfFuryRecovered / 100;
         playerFuryManager.GainFury(furyIncreasing);
         Debug.Log(debug);
         // Using an item hands the turn to the enemy.

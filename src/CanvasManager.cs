@@ -28,9 +28,9 @@ public class CanvasManager : MonoBehaviour
     {
         foreach (GameObject item in canvas)
         {
-            // In the "Battle" scene, active canvases are hidden; in any other scene, inactive ones
+            // In the "Battle" scene, all canvases are hidden; in any other scene, inactive ones
             // are shown again.
-            if (!SceneManager.GetActiveScene().name.Equals("Battle") || !item.activeInHierarchy)
+            if (!SceneManager.GetActiveScene().name.Equals("Battle"))
             {
                 if (!item.activeInHierarchy)
                 {

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Random = UnityEngine.Random;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine.Events;
 using System;
 
@@ -16,6 +17,9 @@ public class GameTools : MonoBehaviour
     public GameObject damageNumber;
 
     private static GameTools instance;
+
+    // The latest fade started on each canvas group; an older Show or Hide of that group stops.
+    private Dictionary<CanvasGroup, int> fades = new Dictionary<CanvasGroup, int>();
 
     public static GameTools MyInstance
     {
@@ -78,7 +82,8 @@ public class GameTools : MonoBehaviour
             // Se almacena que fadea
             fadingOut = true;
             fadingIn = false;
-            StopCoroutine(Show(fadingOut, fadingIn, canvasGroup, fadeTime, onStart, onComplete));
+            fades.TryGetValue(canvasGroup, out int fade);
+            fades[canvasGroup] = ++fade;
 
             // Establecemos desde cuál punto empezar a fadear
             float startAlpha = canvasGroup.alpha;
@@ -94,6 +99,9 @@ public class GameTools : MonoBehaviour
                 progress += rate * Time.deltaTime;
 
                 yield return null;
+
+                if (fades[canvasGroup] != fade)
+                    yield break;
             }
 
             // Se establece como terminado
@@ -124,7 +132,8 @@ public class GameTools : MonoBehaviour
             // Se marca que fadea
             fadingOut = false;
             fadingIn = true;
-            StopCoroutine(Hide(fadingOut, fadingIn, canvasGroup, fadeTime, onStart, onComplete));
+            fades.TryGetValue(canvasGroup, out int fade);
+            fades[canvasGroup] = ++fade;
 
             // Establecemos desde cuál puntop empezar a fadear
             float startAlpha = canvasGroup.alpha;
@@ -138,6 +147,9 @@ public class GameTools : MonoBehaviour
                 progress += rate * Time.deltaTime;
 
                 yield return null;
+
+                if (fades[canvasGroup] != fade)
+                    yield break;
             }
 
             // Se establece como terminado

@@ -103,10 +103,12 @@ public class OldQuestManager : MonoBehaviour
         else
         {
             // Shifts text from later slots up one and hides the last used slot, e.g. 3 active,
-            // removing slot 0 copies 1 into 0, 2 into 1, and hides 2.
-            for (int i = 0; i < numberOfActiveQuests - qestPosition; i++)
+            // removing slot 0 copies 1 into 0, 2 into 1, and hides 2. Quests past the slots have
+            // no text to shift.
+            int shownQuests = Mathf.Min(numberOfActiveQuests, Texts.Length);
+            for (int i = 0; i < shownQuests - qestPosition; i++)
             {
-                if (i == numberOfActiveQuests - qestPosition - 1)
+                if (i == shownQuests - qestPosition - 1)
                 {
                     Texts[i + qestPosition].SetActive(false);
                 }
@@ -119,13 +121,24 @@ public class OldQuestManager : MonoBehaviour
 
         }
 
+        // The quests after it move up a slot with their texts.
+        foreach (GameObject activeQuest in activeQuests)
+        {
+            if (activeQuest.GetComponent<OldQuest>().MyPosition > qestPosition)
+            {
+                activeQuest.GetComponent<OldQuest>().MyPosition -= 1;
+            }
+        }
+
         numberOfActiveQuests = numberOfActiveQuests - 1;
     }
 
     public void UpdateQuestText(OldQuest quest)
     {
         int qestPosition = quest.MyPosition;
-        Texts[qestPosition].GetComponent<Text>().text = quest.UpdateText();
+        // Only four quest text slots exist; quests beyond that get no on-screen text.
+        if (qestPosition < Texts.Length)
+            Texts[qestPosition].GetComponent<Text>().text = quest.UpdateText();
     }
 
     public void ShowQuestText(string questText, string questTitle)

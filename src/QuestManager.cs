@@ -30,7 +30,7 @@ public class QuestManager : MonoBehaviour
 
     public void StartQuest(Quest quest)
     {
-        // Activated first, so a TalkQuest's Start subscribes to dialogue end before the start
+        // Activated first, so a TalkQuest's OnEnable subscribes to dialogue end before the start
         // dialogue can finish.
         quest.gameObject.SetActive(true);
 

@@ -6,10 +6,9 @@ using UnityEngine;
 public class TalkQuest : Quest
 {
     [SerializeField] private string NPCNameToTalk;
-    // Start is called before the first frame update
-    void Start()
+    void OnEnable()
     {
-        // Subscribes in Start, so the quest listens only after it is first activated.
+        // Subscribes each time the quest is activated, as OnDisable unsubscribes it.
         DialogueManager.MyInstance.onTalkComplete += onTalk;
     }
 

@@ -44,7 +44,7 @@ namespace Tests
             FuryManager fury = PlayerController.MyInstance.GetComponent<FuryManager>();
             int before = fury.currentFury;
             Do("key DownArrow", "key DownArrow", "key Return", "key Return");
-            Assert.Equal(before + 2, fury.currentFury);
+            Assert.Equal(before + 10, fury.currentFury);
             Assert.Contains("Item 1", printed);
             Assert.False(battle.playerTurn);
 
@@ -76,16 +76,16 @@ namespace Tests
             EnterWorld();
             Do("click Cerrar");
             PlayerController.MyInstance.GetComponent<HealthManager>().currentHealth = 10;
+            Game.Named("Antiguo").SetActive(false);
             IntoBattle();
+            Do("wait 0.5");
+            Assert.Null(Game.Named("HUD"));
+            Assert.Null(Game.Named("Antiguo"));
             Do("wait 20");
             Assert.Equal("World", Scene);
             Assert.False(PlayerController.MyInstance.gameObject.activeSelf);
             Assert.True(Find<DataStore>().playerDefeated);
             Assert.False(Game.Named("Lobo").GetComponent<EnemyController>().defeated);
-
-            // The companion follows the Player tag, which a fallen player no longer answers.
-            Assert.All(Host.Errors, error => Assert.Contains("FollowPlayer.Update", error));
-            Host.Errors.Clear();
         }
 
         [Fact]

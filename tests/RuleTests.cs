@@ -134,6 +134,20 @@ namespace Tests
             manager.UpdateQuestTexts(quest);
             Assert.False(manager.Texts[0].activeSelf);
 
+            // A fifth quest has no slot; when the first is done, the quests after it move up one.
+            OldQuest fifth = new GameObject("prueba").AddComponent<OldQuest>();
+            fifth.MyPosition = 4;
+            manager.activeQuests.Add(go);
+            manager.activeQuests.Add(fifth.gameObject);
+            manager.numberOfActiveQuests = 5;
+            manager.UpdateQuestText(fifth);
+            quest.MyPosition = 0;
+            manager.UpdateQuestTexts(quest);
+            Assert.Equal(3, fifth.MyPosition);
+            Assert.Equal(0, quest.MyPosition);
+            Assert.False(manager.Texts[3].activeSelf);
+            Assert.Equal(4, manager.numberOfActiveQuests);
+
             quest.questType = QuestType.Kill;
             quest.questText = "Caza";
             quest.numberOfEnemies = 2;

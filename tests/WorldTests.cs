@@ -107,6 +107,17 @@ namespace Tests
             Do("leave Recompensa(Clone)", "click Misiones");
             Assert.Null(Game.Named("Tooltip"));
 
+            // Closing the log while it still opens stops the opening.
+            CanvasGroup log = Game.Named("RegistroMisiones").GetComponent<CanvasGroup>();
+            Do("wait 0.6", "click Misiones", "wait 0.1", "click Misiones", "wait 0.45");
+            Assert.False(log.blocksRaycasts);
+            Assert.InRange(log.alpha, 0, 0.1f);
+
+            // A quest turned off and on again still listens for its talk.
+            GameObject talkQuest = Game.Named("MisionHablar");
+            talkQuest.SetActive(false);
+            talkQuest.SetActive(true);
+
             WalkTo(0, 0);
             Approach("Pablo");
             Do("key Return", "key Space", "key Space");
@@ -195,10 +206,6 @@ namespace Tests
             Do("wait 0.1");
             Assert.False(PlayerController.MyInstance.gameObject.activeSelf);
             Assert.True(Find<DataStore>().playerDefeated);
-
-            // The companion follows the Player tag, which a fallen player no longer answers.
-            Assert.All(Host.Errors, error => Assert.Contains("FollowPlayer.Update", error));
-            Host.Errors.Clear();
         }
 
         [Fact]
