@@ -9,7 +9,7 @@ public class Aura: MonoBehaviour
 
     [SerializeField] private GameObject[] playerGraphics;
 
-    private Vector3 pos;
+    private Vector3 offset;
 
     public static Aura MyInstance
     {
@@ -29,13 +29,13 @@ public class Aura: MonoBehaviour
     {
         // The offset is measured from graphic 0 at start; other graphics are assumed to share the
         // same relative placement.
-        pos = playerGraphics[0].transform.position - this.transform.position;
+        offset = playerGraphics[0].transform.position - this.transform.position;
     }
 
     public void UpdatePosition(int index)
     {
         // For example, if graphic 0 started at (2, 0) and the aura at (0, 0), the offset is (2,
         // 0), so the aura is placed 2 units left of the chosen graphic.
-        this.transform.position = playerGraphics[index].GetComponent<Transform>().position - pos;
+        this.transform.position = playerGraphics[index].GetComponent<Transform>().position - offset;
     }
 }

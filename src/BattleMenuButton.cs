@@ -234,11 +234,11 @@ public class BattleMenuButton : MonoBehaviour
     }
 
     //Redeame fury.
-    private void UseItem(int porcentageOfFuryRecovered, string debug)
+    private void UseItem(int percentageOfFuryRecovered, string debug)
     {
         // Gain is that percentage of the troop's maximum fury, with integer division: max 50 with
         // 20 gives 10, with 80 gives 40.
-        int furyIncreasing = BattleManager.MyInstance.GetCurrentPlayerTroop().MyMaxFury * porcentageOfFuryRecovered / 100;
+        int furyIncreasing = BattleManager.MyInstance.GetCurrentPlayerTroop().MyMaxFury * percentageOfFuryRecovered / 100;
         playerFuryManager.GainFury(furyIncreasing);
         Debug.Log(debug);
         // Using an item hands the turn to the enemy.

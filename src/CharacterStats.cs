@@ -29,7 +29,7 @@ public class CharacterStats : MonoBehaviour
     public int weaponAgility;
 
     private HealthManager healthManager;
-    private FuryManager manaManager;
+    private FuryManager furyManager;
 
     [SerializeField]
     private GameObject[] troopsPrefab;
@@ -51,14 +51,14 @@ public class CharacterStats : MonoBehaviour
     {
         SetWeaponDamage(0);
         healthManager = GetComponent<HealthManager>();
-        manaManager = GetComponent<FuryManager>();
+        furyManager = GetComponent<FuryManager>();
 
         // One troop per prefab is created as a child, named by its index.
         for(int i = 0; i < troopsPrefab.Length; i++)
         {
-            GameObject tEmpTroop = Instantiate(troopsPrefab[i], transform);
-            tEmpTroop.name = "Troop " + i;
-            troops.Add(tEmpTroop);
+            GameObject troop = Instantiate(troopsPrefab[i], transform);
+            troop.name = "Troop " + i;
+            troops.Add(troop);
         }
     }
 
@@ -79,7 +79,7 @@ public class CharacterStats : MonoBehaviour
             // The per-level tables are indexed with the new level, so they need one more entry
             // than the experience table, e.g. 5 thresholds need 6 health entries.
             healthManager.UpdateMaxHealth(healthManager.GetMaxHealth(armorStamina + weaponStamina) + hpLevels[currentLevel]);
-            manaManager.UpdateMaxFury(furyLevels[currentLevel]);
+            furyManager.UpdateMaxFury(furyLevels[currentLevel]);
 
             // No burst on the first level gained from level 0.
             if (currentLevel != 1)
@@ -98,7 +98,7 @@ public class CharacterStats : MonoBehaviour
     {
         // Unlike levelling, this leaves out the stamina bonus from equipment.
         healthManager.UpdateMaxHealth(hpLevels[currentLevel]);
-        manaManager.UpdateMaxFury(furyLevels[currentLevel]);
+        furyManager.UpdateMaxFury(furyLevels[currentLevel]);
     }
 
     public void SetWeaponDamage(int weaponDmg)
@@ -107,14 +107,14 @@ public class CharacterStats : MonoBehaviour
     }
 
 
-    public void AddArmorDefense(int ArmorDefense)
+    public void AddArmorDefense(int armorDefense)
     {
-        this.armorDefense += ArmorDefense;
+        this.armorDefense += armorDefense;
     }
 
-    public void DecreaseArmorDefense(int ArmorDefense)
+    public void DecreaseArmorDefense(int armorDefense)
     {
-        this.armorDefense -= ArmorDefense;
+        this.armorDefense -= armorDefense;
     }
 
     public void AddArmorStrength(int armorStrength)
@@ -182,9 +182,9 @@ public class CharacterStats : MonoBehaviour
         this.weaponAgility += weaponAgility;
     }
 
-    public void DecreaseWeaponAgility(int armorAgility)
+    public void DecreaseWeaponAgility(int weaponAgility)
     {
-        this.weaponAgility -= armorAgility;
+        this.weaponAgility -= weaponAgility;
     }
 
 

@@ -18,7 +18,7 @@ public class NPCDialog : MonoBehaviour
     void Start()
     {
         // Shows or hides the quest sign before any talk happens.
-        gameObject.GetComponent<NPCQuests>().UpdateQuestSingState();  
+        gameObject.GetComponent<NPCQuests>().UpdateQuestSignState();  
     }
 
     private void OnTriggerEnter2D(Collider2D other)
@@ -50,7 +50,7 @@ public class NPCDialog : MonoBehaviour
             {
                 QuestTable.MyInstance.ShowQuests(gameObject.GetComponent<NPCQuests>().MyQuests, delegate 
                 {
-                    gameObject.GetComponent<NPCQuests>().UpdateQuestSingState();
+                    gameObject.GetComponent<NPCQuests>().UpdateQuestSignState();
                 });
             }, MyProfile.myName);
         }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class NPCMovement : MonoBehaviour
 {
-    private Rigidbody2D ncpRigidbody;
+    private Rigidbody2D npcRigidbody;
     public bool canMove = true;
     public bool isWalking;
     public bool isTalking;
@@ -29,7 +29,7 @@ public class NPCMovement : MonoBehaviour
     void Start()
     {
         dialogManager = FindObjectOfType<OldDialogManager>();
-        ncpRigidbody = GetComponent<Rigidbody2D>();
+        npcRigidbody = GetComponent<Rigidbody2D>();
         animator = GetComponent<Animator>();
         waitCounter = waitTime;
         walkCounter = walkTime;
@@ -83,7 +83,7 @@ public class NPCMovement : MonoBehaviour
                   }
             }
 
-            ncpRigidbody.velocity = walkingDirection[currentDirection] * speed;
+            npcRigidbody.velocity = walkingDirection[currentDirection] * speed;
             walkCounter -= Time.deltaTime;
             if (walkCounter < 0)
             {
@@ -92,7 +92,7 @@ public class NPCMovement : MonoBehaviour
         }
         else
         {
-            ncpRigidbody.velocity = Vector2.zero;
+            npcRigidbody.velocity = Vector2.zero;
 
             waitCounter -= Time.deltaTime;
 
@@ -123,6 +123,6 @@ public class NPCMovement : MonoBehaviour
         animator.SetBool("Walking", false);
         // Each stop restarts the full wait before the next walk.
         waitCounter = waitTime;
-        ncpRigidbody.velocity = Vector2.zero;
+        npcRigidbody.velocity = Vector2.zero;
     }
 }

@@ -21,7 +21,7 @@ public class NPCQuests : MonoBehaviour
     {
         questSign.SetActive(false);
     }
-    public void UpdateQuestSingState()
+    public void UpdateQuestSignState()
     {
         // An empty list hides the sign; the active check avoids redundant SetActive calls.
         if (quests.Count > 0)

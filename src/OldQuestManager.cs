@@ -73,19 +73,19 @@ public class OldQuestManager : MonoBehaviour
 
     public void CompleteQuest(int id)
     {
-        GameObject temp = null;
+        GameObject completedQuest = null;
         // Every matching quest is completed, but only the last one found is removed from the list.
         for (int j = 0; j < activeQuests.Count; j++)
         {
             if (activeQuests[j].GetComponent<OldQuest>().questID == id)
             {
                 activeQuests[j].GetComponent<OldQuest>().ShowCompleteQuestText();
-                temp = activeQuests[j];
+                completedQuest = activeQuests[j];
             }
         }
-        if(temp != null)
+        if(completedQuest != null)
         {
-            activeQuests.Remove(temp);
+            activeQuests.Remove(completedQuest);
         }
 
         UpdateTitleState();
@@ -93,7 +93,7 @@ public class OldQuestManager : MonoBehaviour
 
     public void UpdateQuestTexts(OldQuest quest)
     {
-        int qestPosition = quest.MyPosition;
+        int questPosition = quest.MyPosition;
 
         // With one quest there is nothing to shift, so only the first slot is hidden.
         if (numberOfActiveQuests == 1)
@@ -106,15 +106,15 @@ public class OldQuestManager : MonoBehaviour
             // removing slot 0 copies 1 into 0, 2 into 1, and hides 2. Quests past the slots have
             // no text to shift.
             int shownQuests = Mathf.Min(numberOfActiveQuests, Texts.Length);
-            for (int i = 0; i < shownQuests - qestPosition; i++)
+            for (int i = 0; i < shownQuests - questPosition; i++)
             {
-                if (i == shownQuests - qestPosition - 1)
+                if (i == shownQuests - questPosition - 1)
                 {
-                    Texts[i + qestPosition].SetActive(false);
+                    Texts[i + questPosition].SetActive(false);
                 }
                 else
                 {
-                    Texts[qestPosition + i].GetComponent<Text>().text = Texts[qestPosition + i + 1].GetComponent<Text>().text;
+                    Texts[questPosition + i].GetComponent<Text>().text = Texts[questPosition + i + 1].GetComponent<Text>().text;
 
                 }
             }
@@ -124,7 +124,7 @@ public class OldQuestManager : MonoBehaviour
         // The quests after it move up a slot with their texts.
         foreach (GameObject activeQuest in activeQuests)
         {
-            if (activeQuest.GetComponent<OldQuest>().MyPosition > qestPosition)
+            if (activeQuest.GetComponent<OldQuest>().MyPosition > questPosition)
             {
                 activeQuest.GetComponent<OldQuest>().MyPosition -= 1;
             }
@@ -135,10 +135,10 @@ public class OldQuestManager : MonoBehaviour
 
     public void UpdateQuestText(OldQuest quest)
     {
-        int qestPosition = quest.MyPosition;
+        int questPosition = quest.MyPosition;
         // Only four quest text slots exist; quests beyond that get no on-screen text.
-        if (qestPosition < Texts.Length)
-            Texts[qestPosition].GetComponent<Text>().text = quest.UpdateText();
+        if (questPosition < Texts.Length)
+            Texts[questPosition].GetComponent<Text>().text = quest.UpdateText();
     }
 
     public void ShowQuestText(string questText, string questTitle)

@@ -14,18 +14,18 @@ public class PlayerData
 
     public PlayerData()
     {
-        GameObject tPlayer = PlayerController.MyInstance.gameObject;
+        GameObject player = PlayerController.MyInstance.gameObject;
 
-        exp = tPlayer.GetComponent<CharacterStats>().currentExp;
-        level = tPlayer.GetComponent<CharacterStats>().currentLevel;
-        health = tPlayer.GetComponent<HealthManager>().currentHealth;
-        fury = tPlayer.GetComponent<FuryManager>().currentFury;
+        exp = player.GetComponent<CharacterStats>().currentExp;
+        level = player.GetComponent<CharacterStats>().currentLevel;
+        health = player.GetComponent<HealthManager>().currentHealth;
+        fury = player.GetComponent<FuryManager>().currentFury;
  
         // Position is stored as a float array of x, y and z for serialization.
         position = new float [3];
-        position[0] = tPlayer.transform.position.x;
-        position[1] = tPlayer.transform.position.y;
-        position[2] = tPlayer.transform.position.z;
+        position[0] = player.transform.position.x;
+        position[1] = player.transform.position.y;
+        position[2] = player.transform.position.z;
     }
     
 }

@@ -5,7 +5,7 @@ public class Pointer : MonoBehaviour
 {
     [SerializeField] private GameObject[] Enemygraphics;
     public int currentEnemyPointingTo = 0;
-    private Vector3 pos;
+    private Vector3 offset;
     private ButtonAuxiliaryType buttonAuxiliaryType;
     private ButtonMainType buttonMainType;
     private static Pointer instance;
@@ -28,9 +28,9 @@ public class Pointer : MonoBehaviour
     {
         // Keeps the pointer's offset from the first enemy graphic so it can sit at the same spot
         // beside any other enemy.
-        pos = Enemygraphics[0].transform.position - transform.position;
+        offset = Enemygraphics[0].transform.position - transform.position;
         currentEnemyPointingTo = BattleManager.MyInstance.IndexOfFirstEnemyValidTroop();
-        transform.position = Enemygraphics[currentEnemyPointingTo].GetComponent<Transform>().position - pos;
+        transform.position = Enemygraphics[currentEnemyPointingTo].GetComponent<Transform>().position - offset;
         BattleManager.MyInstance.UpdateEnemyTroopText(currentEnemyPointingTo);
     }
 
@@ -51,7 +51,7 @@ public class Pointer : MonoBehaviour
                     currentEnemyPointingTo = BattleManager.MyInstance.GetNextValidEnemyIndex(currentEnemyPointingTo);
                 }
                 BattleManager.MyInstance.UpdateEnemyTroopText(currentEnemyPointingTo);
-                transform.position = Enemygraphics[currentEnemyPointingTo].GetComponent<Transform>().position - pos;
+                transform.position = Enemygraphics[currentEnemyPointingTo].GetComponent<Transform>().position - offset;
             }
             else if (Input.GetKeyDown(KeyCode.UpArrow))
             {
@@ -65,7 +65,7 @@ public class Pointer : MonoBehaviour
                     currentEnemyPointingTo = BattleManager.MyInstance.GetBackValidEnemyIndex(currentEnemyPointingTo);
                 }
                 BattleManager.MyInstance.UpdateEnemyTroopText(currentEnemyPointingTo);
-                transform.position = Enemygraphics[currentEnemyPointingTo].GetComponent<Transform>().position - pos;
+                transform.position = Enemygraphics[currentEnemyPointingTo].GetComponent<Transform>().position - offset;
             }else if (Input.GetKeyDown(KeyCode.Return))
             {
                 DamageEnemyTroop();
@@ -123,7 +123,7 @@ public class Pointer : MonoBehaviour
         if (!BattleManager.MyInstance.IsValidTroop(BattleManager.MyInstance.MyEnemyTroops[currentEnemyPointingTo]))
         {
             currentEnemyPointingTo = BattleManager.MyInstance.IndexOfFirstEnemyValidTroop();
-            transform.position = Enemygraphics[currentEnemyPointingTo].GetComponent<Transform>().position - pos;
+            transform.position = Enemygraphics[currentEnemyPointingTo].GetComponent<Transform>().position - offset;
         }
 
         //Updarte player HUD
@@ -145,12 +145,12 @@ public class Pointer : MonoBehaviour
         //Get the current attack.
 
         int damage = BattleManager.MyInstance.GetCurrentPlayerTroop().MyCurrentDamage;
-        //Creates a randomPorcentage which is between the damage and the damage times the multiplier.
-        int randomPorcentage = (int)(Random.Range(damage, damage * multiplier));
+        //Creates a random damage which is between the damage and the damage times the multiplier.
+        int randomDamage = (int)(Random.Range(damage, damage * multiplier));
         //Damage the enemy.
-        enemyTroop.DamageTroop(randomPorcentage);
+        enemyTroop.DamageTroop(randomDamage);
         Debug.Log(debugText);
-        GameTools.MyInstance.InstantiateDamageNumber(enemyTroop.MyTransform, randomPorcentage);
+        GameTools.MyInstance.InstantiateDamageNumber(enemyTroop.MyTransform, randomDamage);
         BattleManager.MyInstance.DeactivatePointer();
         #endregion
     }

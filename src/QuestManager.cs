@@ -34,7 +34,7 @@ public class QuestManager : MonoBehaviour
         // dialogue can finish.
         quest.gameObject.SetActive(true);
 
-        StartQuestText.MyInstance.ShowQuestext(quest.MyTitle, true);
+        StartQuestText.MyInstance.ShowQuestText(quest.MyTitle, true);
 
         // Null callback and name, so LastNpcSpokenTo keeps the last named speaker.
         DialogueManager.MyInstance.StartDialogue(quest.MyStartDialogue, null, null);
@@ -57,7 +57,7 @@ public class QuestManager : MonoBehaviour
             InventoryScript.MyInstance.AddItem(quest.MyRewardItems[i]);
         }
 
-        StartQuestText.MyInstance.ShowQuestext(quest.MyTitle, false);
+        StartQuestText.MyInstance.ShowQuestText(quest.MyTitle, false);
 
         DialogueManager.MyInstance.StartDialogue(quest.finishDialogue, null, null);
 

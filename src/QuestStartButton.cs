@@ -7,18 +7,18 @@ using UnityEngine.UI;
 /// </summary>
 public class QuestStartButton : MonoBehaviour
 {
-    public Button btton;
+    public Button button;
     // Start is called before the first frame update
     void Start()
     {
-        btton = GetComponent<Button>();
+        button = GetComponent<Button>();
     }
 
     public void SetupOnClickAction(UnityAction onClick)
     {
         // Fetched again here because this can run before Start; each call adds a listener without
         // removing older ones.
-        btton = GetComponent<Button>();
-        btton.onClick.AddListener(onClick);
+        button = GetComponent<Button>();
+        button.onClick.AddListener(onClick);
     }
 }

@@ -13,7 +13,7 @@ public class StartQuestText : MonoBehaviour
     [SerializeField] private float fadeTime = 0.5f;
     [SerializeField] private float stayTime = 2;
 
-    private CanvasGroup CanvasGroup;
+    private CanvasGroup canvasGroup;
 
     private bool fadingIn;
     private bool fadingOut;
@@ -36,12 +36,12 @@ public class StartQuestText : MonoBehaviour
 
     void Start()
     {
-        CanvasGroup = GetComponent<CanvasGroup>();
+        canvasGroup = GetComponent<CanvasGroup>();
     }
 
     private void Fade()
     {
-        GameTools.MyInstance.Fade(fadingOut, fadingIn, CanvasGroup, fadeTime, null, null);
+        GameTools.MyInstance.Fade(fadingOut, fadingIn, canvasGroup, fadeTime, null, null);
     }
 
     /// <summary>
@@ -66,7 +66,7 @@ public class StartQuestText : MonoBehaviour
     /// <summary>
     /// Each call starts its own coroutine, so overlapping calls run overlapping fades.
     /// </summary>
-    public void ShowQuestext(string text, bool complete)
+    public void ShowQuestText(string text, bool complete)
     {
         fadingText.text = text;
         // true gives the "started" heading, false the "finished" heading; StartQuest passes true
