@@ -32,8 +32,8 @@ public class BattleManager : MonoBehaviour
     [SerializeField] private GameObject pointer;
 
     //Thanks to split combat.
-    public System.Collections.Generic.List<Troop> MyEnemyTroops { get => enemyTroops; }
-     public System.Collections.Generic.List<Troop> MyPlayerTroops { get => playerTroops; }
+    public List<Troop> MyEnemyTroops { get => enemyTroops; }
+    public List<Troop> MyPlayerTroops { get => playerTroops; }
 
     //Player.
 
@@ -78,7 +78,7 @@ public class BattleManager : MonoBehaviour
     public Animator ClockAnimator;
     public ClockManager clockManager;
 
-    private int numberOfEnemyTroops, numberOfplayerTroops;
+    private int numberOfEnemyTroops, numberOfPlayerTroops;
 
     #region INITIALIZE_BATTLE.
     private void Start()
@@ -89,7 +89,7 @@ public class BattleManager : MonoBehaviour
         clockManager = FindObjectOfType<ClockManager>();
 
         InitTroops(theEnemy, enemyStats, enemyHealthManager, enemyFuryManager, enemyBars, enemyHealthBars, enemyFuryBars, enemyTroopsGraphics, enemyTroops, numberOfEnemyTroops);
-        InitTroops(thePlayer, playerStats, playerHealthManager, playerFuryManager, playerBars, playerHealthBars, playerFuryBars, playerTroopsGraphics, playerTroops, numberOfplayerTroops);
+        InitTroops(thePlayer, playerStats, playerHealthManager, playerFuryManager, playerBars, playerHealthBars, playerFuryBars, playerTroopsGraphics, playerTroops, numberOfPlayerTroops);
 
         // Start indices are chosen only after InitTroops has set CanAttack on living troops,
         // because the agility search skips troops that cannot attack.
@@ -239,14 +239,14 @@ public class BattleManager : MonoBehaviour
     public int IndexOfFirstEnemyValidTroop()
     {
         // Scans forward for the first living enemy; with none alive it gives 0.
-        bool getIt = false;
+        bool found = false;
         int index = 0;
         int counter = 0;
-        while (!getIt && counter < enemyTroops.Count)
+        while (!found && counter < enemyTroops.Count)
         {
             if(IsValidTroop(enemyTroops[counter]))
             {
-                getIt = true;
+                found = true;
                 index = counter;
             }
             counter++;
@@ -259,14 +259,14 @@ public class BattleManager : MonoBehaviour
     /// </summary>
     public int IndexOfLastValidTroop()
     {
-        bool getIt = false;
+        bool found = false;
         int index = 0;
         int counter = enemyTroops.Count - 1;
-        while (!getIt)
+        while (!found)
         {
             if (IsValidTroop(enemyTroops[counter]))
             {
-                getIt = true;
+                found = true;
                 index = counter;
             }
             counter--;
@@ -287,7 +287,7 @@ public class BattleManager : MonoBehaviour
     {
         UpdateHealthText(playerTroops[playerTroopIndex], playerHealthText);
         UpdateFuryText(playerTroops[playerTroopIndex], playerFuryText);
-        UpdateNameText(playerTroops[playerTroopIndex], playerNameText); ;
+        UpdateNameText(playerTroops[playerTroopIndex], playerNameText);
         UpdateDamageText(playerTroops[playerTroopIndex], playerDamageText);
         UpdateDefenseText(playerTroops[playerTroopIndex], playerDefenseText);
     }
@@ -297,12 +297,12 @@ public class BattleManager : MonoBehaviour
         int index = 0;
         // Ties go to the later troop because of >=. If no troop is alive and able to attack, index
         // 0 is returned.
-        int temp = -99999;
+        int maxAgility = -99999;
         for (int i = 0; i < troops.Count; i++)
         {
-            if(troops[i].MyAgility >= temp && troops[i].IsAlive && troops[i].CanAttack)
+            if(troops[i].MyAgility >= maxAgility && troops[i].IsAlive && troops[i].CanAttack)
             {
-                temp = troops[i].MyAgility;
+                maxAgility = troops[i].MyAgility;
                 index = i;
             }
         }
@@ -316,12 +316,12 @@ public class BattleManager : MonoBehaviour
     public int GetTurnIndexWithMaxHealth(List<Troop> troops)
     {
         int index = 0;
-        int temp = -99999;
+        int maxHealth = -99999;
         for (int i = 0; i < troops.Count; i++)
         {
-            if (troops[i].MyCurrentHealth >= temp && troops[i].IsAlive)
+            if (troops[i].MyCurrentHealth >= maxHealth && troops[i].IsAlive)
             {
-                temp = troops[i].MyCurrentHealth;
+                maxHealth = troops[i].MyCurrentHealth;
                 index = i;
             }
         }

@@ -14,7 +14,7 @@ public class CollisionWithPlayer : MonoBehaviour
            // copies when the scene loads again.
            if (!PlayerController.MyInstance.IsInmune)
             {
-                (GameObject.FindWithTag("DataStore")).GetComponent<DataStore>().firstTimeScene = false;
+                GameObject.FindWithTag("DataStore").GetComponent<DataStore>().firstTimeScene = false;
 
                 // Hay un conflicto entre iniciar la battalla con dos enemigos o mas
                 tag = "EnemyInBattle";

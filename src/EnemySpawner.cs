@@ -13,7 +13,7 @@ public class EnemySpawner : MonoBehaviour
     private float maxEnemyHealth;
 
     public int maxNumberOfEnemiesSpawned = 5;
-    private int NumberOfEnemiesSpawned = 0;
+    private int numberOfEnemiesSpawned = 0;
 
     public List<GameObject> enemies = new List<GameObject>();
 
@@ -40,17 +40,17 @@ public class EnemySpawner : MonoBehaviour
             timeToSpawnCounter -= Time.deltaTime;
         }
 
-        if (timeToSpawnCounter < 0 && NumberOfEnemiesSpawned < maxNumberOfEnemiesSpawned)
+        if (timeToSpawnCounter < 0 && numberOfEnemiesSpawned < maxNumberOfEnemiesSpawned)
         {
             // The int overload of Random.Range excludes the upper bound, so with 10 and 15 health
             // is 10 to 14.
-            var randomnEnemyHealth = Random.Range(minEnemyHealth, (int)maxEnemyHealth);
+            var randomEnemyHealth = Random.Range(minEnemyHealth, (int)maxEnemyHealth);
 
             // The prefab itself is changed before Instantiate, so the clone copies the rolled
             // health and scale. Scale is health over base, for example 14 / 10 = 1.4.
-            enemy.GetComponent<HealthManager>().maxHealth = randomnEnemyHealth;
+            enemy.GetComponent<HealthManager>().maxHealth = randomEnemyHealth;
 
-            var randomEnemyScale = new Vector3((float)randomnEnemyHealth / (float)minEnemyHealth, (float)randomnEnemyHealth / (float)minEnemyHealth,  enemy.transform.localScale.z);
+            var randomEnemyScale = new Vector3((float)randomEnemyHealth / minEnemyHealth, (float)randomEnemyHealth / minEnemyHealth,  enemy.transform.localScale.z);
             enemy.transform.localScale = randomEnemyScale;
 
             // Adds the prefab reference, not the spawned clone.
@@ -67,7 +67,7 @@ public class EnemySpawner : MonoBehaviour
             // Puts the prefab's health back to base so the next roll starts from the same minimum.
             enemy.GetComponent<HealthManager>().maxHealth = minEnemyHealth;
 
-            NumberOfEnemiesSpawned++;
+            numberOfEnemiesSpawned++;
         }
     }
 }

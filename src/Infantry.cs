@@ -3,18 +3,13 @@ using UnityEngine;
 public class Infantry : Troop
 {
 
-    public Infantry() : base()
-    {
-
-    }
-
     /// <summary>
     /// Deals this troop's full current damage; DamageTroop stops health at zero.
     /// </summary>
     public override void Attack(Troop troopToAttack)
     {
         Debug.Log("Atacando como infanteria");
-        troopToAttack.DamageTroop(this.MyCurrentDamage);
+        troopToAttack.DamageTroop(MyCurrentDamage);
     }
 
 }

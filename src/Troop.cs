@@ -312,7 +312,7 @@ public abstract class Troop : MonoBehaviour
     /// </summary>
     public void Die(GameObject healthBar, GameObject furyBar, SpriteRenderer troopGraphic)
     {
-        troopGraphic.sprite = this.MyDeadSprite;
+        troopGraphic.sprite = MyDeadSprite;
         healthBar.SetActive(false);
         furyBar.SetActive(false);
     }

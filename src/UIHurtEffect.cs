@@ -22,7 +22,7 @@ public class UIHurtEffect : MonoBehaviour
     {
         // The threshold is a percentage of max health, truncated to int. For example, max 100 at
         // 37% gives 37, so health 37 or less sets "Hurted".
-        if(playerHealthManager.currentHealth <= (int)((float)playerHealthManager.maxHealth*(float)initPercentage/100.0f))
+        if(playerHealthManager.currentHealth <= (int)((float)playerHealthManager.maxHealth*initPercentage/100.0f))
         {
             animator.SetBool("Hurted", true);
         }

@@ -23,24 +23,24 @@ public class WeaponDamage : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
         // Stays 0 when the weapon has no owner stats, so the hit deals no damage.
-        int tempDamage = 0;
+        int damageDealt = 0;
 
         if (collision.gameObject.tag.Equals("Enemy"))
         {
             if (characterStats != null)
             {
                 // Adds the level's strength entry rather than the full total from getStrength.
-                tempDamage = damage + characterStats.strenghtLevels[characterStats.currentLevel];
+                damageDealt = damage + characterStats.strenghtLevels[characterStats.currentLevel];
             }
-            collision.gameObject.GetComponent<HealthManager>().DamageCharacter(tempDamage);
+            collision.gameObject.GetComponent<HealthManager>().DamageCharacter(damageDealt);
             // The hurt effect appears only on a killing hit.
             if (collision.gameObject.GetComponent<HealthManager>().currentHealth <= 0)
             {
                 Instantiate(hurtAnimation, hitPoint.transform.position, hitPoint.transform.rotation);
             }
 
-            GameObject temp = Instantiate(damageNumber, hitPoint.transform.position, Quaternion.Euler(Vector3.zero));
-            temp.GetComponent<DamageNumber>().damagePoints = tempDamage;
+            GameObject clone = Instantiate(damageNumber, hitPoint.transform.position, Quaternion.Euler(Vector3.zero));
+            clone.GetComponent<DamageNumber>().damagePoints = damageDealt;
         }
      }
 }
